@@ -1133,8 +1133,8 @@ namespace plugins
                             }
                             destTmd.IdentificacaoTomador.InscricaoMunicipal = origTmd.IdentificacaoTomador.InscricaoMunicipal;
 
-                            if (envio.ComplementoRps[0].InscricaoEstadualTomador != null)
-                                destTmd.IdentificacaoTomador.InscricaoEstadual = envio.ComplementoRps[0].InscricaoEstadualTomador;
+                            if (envio.ComplementoRps[i].InscricaoEstadualTomador != null)
+                                destTmd.IdentificacaoTomador.InscricaoEstadual = envio.ComplementoRps[i].InscricaoEstadualTomador;
                         }
 
                         destTmd.RazaoSocial = origTmd.RazaoSocial;
@@ -1649,10 +1649,10 @@ namespace plugins
             // A reply without Item becomes a single E99 "Erro" message instead of failing.
             if (orig.Item != null)
             {
-                if (orig.Item.GetType() == typeof(nfse_simpliss.ConsultarNfseRpsRespostaListaMensagemRetorno))
+                if (orig.Item.GetType() == typeof(nfse_simpliss.ConsultarNfseRespostaListaMensagemRetorno))
                 {
                     dest.Item = new nfsetipos.ListaMensagemRetorno();
-                    ConverteListaMensagemRetorno((nfse_simpliss.ConsultarNfseRpsRespostaListaMensagemRetorno)orig.Item, (nfsetipos.ListaMensagemRetorno)dest.Item);
+                    ConverteListaMensagemRetorno((nfse_simpliss.ConsultarNfseRespostaListaMensagemRetorno)orig.Item, (nfsetipos.ListaMensagemRetorno)dest.Item);
                 }
                 // Only the first CompNfse is converted, with its version fixed at "2.00".
                 if (orig.Item.GetType() == typeof(nfse_simpliss.ConsultarNfseRespostaListaNfse))
