@@ -104,7 +104,7 @@ namespace tests
         /// <summary>The RPS (InfRps) of the last lot that reached the service.</summary>
         protected XElement[] RpsRecebidos()
         {
-            return Elementos(XDocument.Parse(servico.UltimaRequisicao).Root, "InfRps");
+            return Elementos(Xml(servico.UltimaRequisicao), "InfRps");
         }
 
         protected static XElement[] Elementos(XElement raiz, string nome)

@@ -14,7 +14,7 @@ namespace tests
 
             Assert.Equal("EnviarLoteRpsResposta", resposta.Name.LocalName);
             Assert.Equal("1", Valor(resposta, "Protocolo"));
-            XElement envio = XDocument.Parse(servico.UltimaRequisicao).Root;
+            XElement envio = Xml(servico.UltimaRequisicao);
             XElement[] assinaturas = Elementos(envio, "Signature");
             Assert.Equal(new[] { "#rps1", "#rps2", "#lote1" }, assinaturas.Select(a => Elementos(a, "Reference")[0].Attribute("URI").Value));
             Assert.All(assinaturas, a => Assert.NotEmpty(Valor(a, "SignatureValue")));
@@ -92,7 +92,7 @@ namespace tests
             Assert.Equal("1", Valor(pedido, "Numero"));
             Assert.Equal("1", Valor(pedido, "CodigoCancelamento"));
             Assert.NotNull(Valor(xml, "DataHora"));
-            XElement recebido = XDocument.Parse(servico.UltimaRequisicao).Root;
+            XElement recebido = Xml(servico.UltimaRequisicao);
             Assert.Equal("#cancelamento1", Elementos(recebido, "Reference").Single().Attribute("URI").Value);
 
             Assert.Equal("E07", Valor(Xml(CancelarNfse("1")), "Codigo"));
