@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net;
 using System.Xml.Linq;
 using Xunit;
 
@@ -19,6 +20,11 @@ namespace tests
             Assert.Equal(new[] { "#rps1", "#rps2", "#lote1" }, assinaturas.Select(a => Elementos(a, "Reference")[0].Attribute("URI").Value));
             Assert.All(assinaturas, a => Assert.NotEmpty(Valor(a, "SignatureValue")));
             Assert.All(assinaturas, a => Assert.NotEmpty(Valor(a, "X509Certificate")));
+
+            // Without a certificate an https send still reaches the connection (here a TLS handshake
+            // the plain-http service refuses).
+            string semCertificado = null;
+            Assert.Throws<WebException>(() => plugin.BeltaroEnviarLoteRps(Exemplo<nfsetipos.BeltaroEnviarLoteRpsEnvio>("EnviarLoteRps"), url.Replace("http:", "https:"), null, ref semCertificado));
         }
 
         [Fact]

@@ -102,10 +102,10 @@ namespace plugins
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
 
-            // The certificate is attached for TLS client authentication only when the URL starts
-            // with "https". The check is case-sensitive, so a URL with an uppercase scheme sends
-            // none.
-            if (url.StartsWith("https"))
+            // A given certificate is attached for TLS client authentication only when the URL
+            // starts with "https". The check is case-sensitive, so a URL with an uppercase scheme
+            // sends none.
+            if (url.StartsWith("https") && certificado != null)
             {
                 nfsews.ClientCertificates.Add(certificado);
             }
@@ -329,7 +329,7 @@ namespace plugins
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
 
-            if (url.StartsWith("https"))
+            if (url.StartsWith("https") && certificado != null)
             {
                 nfsews.ClientCertificates.Add(certificado);
             }
@@ -483,7 +483,7 @@ namespace plugins
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
 
-            if (url.StartsWith("https"))
+            if (url.StartsWith("https") && certificado != null)
             {
                 nfsews.ClientCertificates.Add(certificado);
             }
@@ -578,7 +578,7 @@ namespace plugins
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
 
-            if (url.StartsWith("https"))
+            if (url.StartsWith("https") && certificado != null)
             {
                 nfsews.ClientCertificates.Add(certificado);
             }
@@ -655,7 +655,7 @@ namespace plugins
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
 
-            if (url.StartsWith("https"))
+            if (url.StartsWith("https") && certificado != null)
             {
                 nfsews.ClientCertificates.Add(certificado);
             }
