@@ -892,9 +892,9 @@ namespace plugins
                             for (int k = 0; k < envio.ComplementoRps[j].Complemento.Length; k++)
                             {
                                 // Base de Cálculo
-                                if (envio.ComplementoRps[i].Complemento[k].Nome == "BaseCalculo")
+                                if (envio.ComplementoRps[j].Complemento[k].Nome == "BaseCalculo")
                                 {
-                                    string deco = envio.ComplementoRps[i].Complemento[k].Valor;
+                                    string deco = envio.ComplementoRps[j].Complemento[k].Valor;
                                     // The text gets ',' in place of '.' before parsing, so
                                     // "1234.56" is read as "1234,56". Whether that parses as
                                     // 1234.56 depends on the current culture's separators. A
