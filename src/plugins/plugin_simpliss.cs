@@ -44,7 +44,7 @@ namespace plugins
         /// </summary>
         public void BeltaroEnviarLoteRps(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroEnviarLoteRps v12 26/10/2022");
+            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroEnviarLoteRps " + VERSAO);
 
             // converte para os tipos da solução
             nfse_simpliss.EnviarLoteRpsEnvio orig = ConverteEnviarLoteRpsEnvio(envio.EnviarLoteRpsEnvio, envio);
@@ -153,7 +153,7 @@ namespace plugins
         /// </summary>
         public void BeltaroEnviarLoteRpsSincrono(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, string url, X509Certificate2 certificado, int tentativas, int intervalo, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroEnviarLoteRpsSincrono v12 26/10/2022");
+            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroEnviarLoteRpsSincrono " + VERSAO);
             BeltaroEnviarLoteRps(envio, url, certificado, ref resposta);
 
             // The send produced no protocol, so there is nothing to poll. The reply is renamed so
@@ -252,7 +252,7 @@ namespace plugins
         /// </summary>
         public void BeltaroConsultarLoteRps(nfsetipos.BeltaroConsultarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroConsultarLoteRps v12 26/10/2022");
+            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroConsultarLoteRps " + VERSAO);
             // env is a copy of the caller's request and is used only for the situation query. The
             // lot query below converts the caller's envio.
             nfsetipos.BeltaroConsultarLoteRpsEnvio env = new nfsetipos.BeltaroConsultarLoteRpsEnvio();
@@ -370,7 +370,7 @@ namespace plugins
         /// </summary>
         public void BeltaroCancelarNfse(nfsetipos.BeltaroCancelarNfseEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroCancelarNfse v12 26/10/2022");
+            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroCancelarNfse " + VERSAO);
             // converte para os tipos da solução
             nfse_simpliss.CancelarNfseEnvio orig = ConverteCancelarNfseEnvio(envio.CancelarNfseEnvio);
 
@@ -451,7 +451,7 @@ namespace plugins
         /// </summary>
         public void BeltaroConsultarNfse(nfsetipos.BeltaroConsultarNfseEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroConsultarNfse v12 26/10/2022");
+            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroConsultarNfse " + VERSAO);
             // converte para os tipos da solução
             nfse_simpliss.ConsultarNfseEnvio orig = ConverteConsultarNfseEnvio(envio.ConsultarNfseFaixaEnvio);
 
@@ -546,7 +546,7 @@ namespace plugins
         /// </summary>
         public void BeltaroConsultarNfseRps(nfsetipos.BeltaroConsultarNfseRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroConsultarNfseRps v12 26/10/2022");
+            nfsecomum.Log.WriteLine("plugin_simpliss BeltaroConsultarNfseRps " + VERSAO);
             // converte para os tipos da solução
             nfse_simpliss.ConsultarNfseRpsEnvio orig = ConverteConsultarNfseRpsEnvio(envio.ConsultarNfseRpsEnvio);
 
