@@ -845,7 +845,7 @@ namespace plugins
 
                     // Only the exact text "nao" keeps the original series. Any other result,
                     // including a different case, sends series "E" for the replaced RPS.
-                    if (Funcoes.FunGenericas.BuscaComplementosConfigurador(dest.LoteRps.Cnpj = orig.LoteRps.CpfCnpj.Item, "SerieNfseAlterada") == "nao")
+                    if (Funcoes.FunGenericas.BuscaComplementosConfigurador(orig.LoteRps.CpfCnpj.Item, "SerieNfseAlterada") == "nao")
                         destInfRps.RpsSubstituido.Serie   = origInfRps.RpsSubstituido.Serie;
                     else
                         destInfRps.RpsSubstituido.Serie   = "E";
