@@ -692,7 +692,7 @@ namespace plugins
                     // becomes situacao. Either kind sets isString, which selects the fixed reply
                     // below. If several entries of one kind appear, the last one wins.
                     if (respConsulta.Items[i].GetType().ToString().Equals("System.String")) { mensagem = respConsulta.Items[i].ToString(); isString = true; }
-                    if (respConsulta.Items[i].GetType().ToString().Equals("System.SByte")) { situacao = System.Convert.ToSByte(respConsulta.Items[i].ToString()); isString = true; }
+                    if (respConsulta.Items[i].GetType().ToString().Equals("System.SByte")) { situacao = (sbyte)respConsulta.Items[i]; isString = true; }
                 }
             }
 
