@@ -679,7 +679,7 @@ namespace plugins
 
             nfsecomum.Log.WriteLine("RESPOSTA CONSULTA SITUACAO\r\n" + resposta);
 
-            bool isString = false;
+            bool temItem = false;
 
             string mensagem = "";
             sbyte situacao = new sbyte();
@@ -689,14 +689,14 @@ namespace plugins
                 for (int i = 0; i < respConsulta.Items.Length; ++i)
                 {
                     // Items is a choice array: a string entry goes to mensagem and an sbyte entry
-                    // becomes situacao. Either kind sets isString, which selects the fixed reply
+                    // becomes situacao. Either kind sets temItem, which selects the fixed reply
                     // below. If several entries of one kind appear, the last one wins.
-                    if (respConsulta.Items[i].GetType().ToString().Equals("System.String")) { mensagem = respConsulta.Items[i].ToString(); isString = true; }
-                    if (respConsulta.Items[i].GetType().ToString().Equals("System.SByte")) { situacao = (sbyte)respConsulta.Items[i]; isString = true; }
+                    if (respConsulta.Items[i].GetType().ToString().Equals("System.String")) { mensagem = respConsulta.Items[i].ToString(); temItem = true; }
+                    if (respConsulta.Items[i].GetType().ToString().Equals("System.SByte")) { situacao = (sbyte)respConsulta.Items[i]; temItem = true; }
                 }
             }
 
-            if (!isString)
+            if (!temItem)
             {
                 // Reached only when Items held no string or sbyte entry. The reply is then
                 // rewritten as text, because the callers look for Situacao and
